@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using Enums;
+using static Enums;
 using UnityEngine.UI;
 using System.Collections.Generic;
 
@@ -307,12 +307,12 @@ public class GameManager : MonoBehaviour
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
 
-                if (achi.NeedToComplete == "Get 3 obstacle" && temp > 2 && temp < 5 && isComplete == false)
+                if (achi.NeedToComplete == "Get 3 obstacles" && temp > 2 && temp < 5 && isComplete == false)
                 {
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
 
-                if (achi.NeedToComplete == "Get 5 obstacle" && temp > 4 && temp < 6 && isComplete == false)
+                if (achi.NeedToComplete == "Get 5 obstacles" && temp > 4 && temp < 6 && isComplete == false)
                 {
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
@@ -372,7 +372,7 @@ public class GameManager : MonoBehaviour
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
 
-                if (achi.NeedToComplete == "Collect 20 gems" && temp >= 20 && temp < 50 && isComplete == false)
+                if (achi.NeedToComplete == "Collect 25 gems" && temp >= 25 && temp < 50 && isComplete == false)
                 {
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }

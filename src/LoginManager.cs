@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Enums;
+using static Enums;
 
 /// <summary>
 /// Handles first-login name entry and the language buttons. A player with a saved name skips

@@ -69,9 +69,3 @@ public class SocialManager : MonoBehaviour {
         Debug.Log("Sharing Complete");
     }
 }
-
-public enum SocialType
-{
-    FB = 0,
-    TWITTER,
-}
