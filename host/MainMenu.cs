@@ -234,7 +234,7 @@ public static class MainMenuScene
         {
             Toggle star = Ui.Tgl("StarToggle" + i, go, false);
             star.interactable = false;
-            star.gameObject.AddComponent<Image>();
+            star.gameObject.AddComponent<Image>().sprite = Ui.Sprite("StarEnabled");
         }
         return Ui.Prefab(go);
     }

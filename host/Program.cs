@@ -290,6 +290,11 @@ public static class Program
         {
             parts.Add("AudioSource " + (audio.isPlaying ? "playing" : "stopped"));
         }
+        Hex hex = go.GetComponent<Hex>();
+        if (hex != null)
+        {
+            parts.Add((hex.HereDog ? "Hex hero" : hex.isLocked ? "Hex blocked" : "Hex free") + (hex.Bonus != null ? " bonus" : ""));
+        }
         Camera camera = go.GetComponent<Camera>();
         if (camera != null)
         {

@@ -137,7 +137,7 @@ public class ChooseLevelDataManager : MonoBehaviour
                                 {
                                     CurrentHexObj.transform.SetParent(PlayerListTransf, false);
                                     obj.transform.Find("Buy").transform.Find("Text").GetComponent<Text>().text = "Choose";
-                                    obj.transform.Find("Buy").GetComponent<Toggle>().isOn = false;
+                                    CurrentHexObj.transform.Find("Buy").GetComponent<Toggle>().isOn = true;
                                 }
 
                                 CurrentHex = item.ItemObj;
@@ -154,7 +154,7 @@ public class ChooseLevelDataManager : MonoBehaviour
                                 {
                                     CurrentHeroObj.transform.SetParent(PlayerListTransf, false);
                                     obj.transform.Find("Buy").transform.Find("Text").GetComponent<Text>().text = "Choose";
-                                    obj.transform.Find("Buy").GetComponent<Toggle>().isOn = false;
+                                    CurrentHeroObj.transform.Find("Buy").GetComponent<Toggle>().isOn = true;
                                 }
 
                                 CurrentHero = item.ItemObj;

@@ -14,6 +14,7 @@ public sealed class HostRun
         PrefsFile = prefsFile ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
     }
 
+    /// <summary>One start on this PlayerPrefs file; run again on the same file for a second start.</summary>
     public HostRun Run(string commands, int seed = 1)
     {
         var info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
@@ -33,8 +34,25 @@ public sealed class HostRun
         return this;
     }
 
-    /// <summary>Runs again on the same PlayerPrefs file: a second start.</summary>
+    /// <summary>A first start on a fresh PlayerPrefs file.</summary>
     public static HostRun Start(string commands, int seed = 1) { return new HostRun().Run(commands, seed); }
+
+    /// <summary>A returning player "Sam" whose saved file holds these ints and strings ("Key=value,...");
+    /// today's daily bonus counts as taken unless the ints name a DailyBonus date.</summary>
+    public static HostRun Player(string ints, string strings = "")
+    {
+        DateTime now = DateTime.Now;
+        if (!ints.Contains("DailyBonus"))
+        {
+            ints += $",DailyBonusDay={now.Day},DailyBonusMonth={now.Month},DailyBonusYear={now.Year}";
+        }
+        string Json(string pairs, string quote) => string.Join(",", pairs.Split(',', StringSplitOptions.RemoveEmptyEntries)
+            .Select(p => p.Split('=')).Select(kv => $"\"{kv[0]}\":{quote}{kv[1]}{quote}"));
+        var run = new HostRun();
+        File.WriteAllText(run.PrefsFile, "{\"Int\":{" + Json(ints, "") + "},\"Float\":{},\"String\":{"
+            + Json("PlayerName=Sam," + strings, "\"") + "}}");
+        return run;
+    }
 
     JsonElement Prefs(string kind) { return JsonDocument.Parse(File.ReadAllText(PrefsFile)).RootElement.GetProperty(kind); }
 
