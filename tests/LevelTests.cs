@@ -152,12 +152,15 @@ public class LevelTests
     }
 
     [Fact]
-    public void ASlowerWinScoresInALowerStarBand()
+    public void ASlowerWinScoresInALowerStarBandAndHeroStepsAreCounted()
     {
-        HostRun run = HostRun.Start(Play + "wait 20\n" + WinSeed4 + "click EndMenuBtn\nwait 0.1\n" + LevelSelect, 4);
+        // Seed 5: four blocks, of which the hero answers three with a step.
+        HostRun run = HostRun.Start(Play + "wait 20\nclick Hex7\nwait 1.5\nclick Hex3\nwait 1.5\nclick Hex46\nwait 1.5\nclick Hex37\nwait 3\n"
+            + "click EndMenuBtn\nwait 0.1\n" + LevelSelect, 5);
         Assert.Equal("", run.Errors);
         Assert.InRange(run.Int("53_score"), 35001, 65000);
         Assert.Equal(2, Regex.Matches(run.After("> show LevelsScroll\n").Split("Text \"2\"")[0], "StarToggle\\d: Toggle on").Count);
+        Assert.Contains("complete Complete mission for the 3 steps", run.Output);
     }
 
     [Fact]

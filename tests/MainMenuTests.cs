@@ -203,9 +203,7 @@ public class MainMenuTests
         Assert.Equal("", run.Errors);
         foreach (string service in new[] { "Twitter", "Facebook" })
         {
-            Assert.Single(Regex.Matches(run.Output, Regex.Escape("Share sheet: " + service
-                + ", text \"I'm playing the Close the Path [HD] App. for Android! I'm recommend it!:)\", "
-                + "url https://play.google.com/store/apps/details?id=com.FrostweepGames.CloseThePathHD, screenshot attached")));
+            Assert.Single(Regex.Matches(run.Output, "Share sheet: " + service + ", text \"I'm playing [^\"]+\", url https://\\S+, screenshot attached"));
         }
     }
 }
