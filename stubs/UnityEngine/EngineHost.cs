@@ -25,7 +25,6 @@ namespace UnityEngine
         internal static KeyCode keyDown = KeyCode.None;
 
         public static bool QuitRequested { get; internal set; }
-        public static string ActiveScene { get; private set; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
@@ -58,7 +57,6 @@ namespace UnityEngine
             }
             foreach (GameObject root in Roots())
                 if (!root.keptOnLoad) DestroyNow(root);
-            ActiveScene = name;
             Console.WriteLine("[scene " + name + "]");
             Build(build);
         }
