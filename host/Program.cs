@@ -1,6 +1,6 @@
 // The start: does what Unity's player does for these scripts. It registers the Resources prefabs and
 // the scene builders, loads "MainMenu", then runs typed commands from standard input, one frame after
-// each (see DESIGN.md section 4).
+// each (see the README's typed commands).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
