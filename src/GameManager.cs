@@ -61,13 +61,13 @@ public class GameManager : MonoBehaviour
             DontDestroyOnLoad(SingletonObj);
             Instance = this;
         }
-        // This runs on every Init call, so each extra call adds the handler once more and one
-        // completion then shows the pop-up that many times.
+        // This runs on every Init call; the handler is taken off first, so it is added only once.
+        AchievementManager.Instance.CompleteAchieveAction -= CompleteAchieveHandler;
         AchievementManager.Instance.CompleteAchieveAction += CompleteAchieveHandler;
 
 
-        /* Counting Time With Game */
-        timeWithGame = SaveDataManager.LoadIntData("timeWithGame");
+        /* Counting Time With Game: the component on the persistent object counts and saves it */
+        SingletonObj.GetComponent<GameManager>().timeWithGame = SaveDataManager.LoadIntData("timeWithGame");
 
         // The pop-up camera prefab is built once per GameManager and kept across scenes. The Find
         // paths must match the prefab hierarchy, or Find returns null and the chained .gameObject
@@ -300,7 +300,7 @@ public class GameManager : MonoBehaviour
                 int temp;
 
                 // Counts bought obstacles. For example, 4 owned fits only the 3-obstacle band
-                // (3–4), and more than 5 owned fits none.
+                // (3–4), and 5 or more owned fits the 5-obstacle one.
                 temp = gameManagerSingleton.Player.BuyedItems.FindAll(x => x.ItemType == ItemTypeEnum.OBSTACLE).Count;
                 if (achi.NeedToComplete == "Get 1 obstacle" && temp > 0 && temp < 3 && isComplete == false)
                 {
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
 
-                if (achi.NeedToComplete == "Get 5 obstacles" && temp > 4 && temp < 6 && isComplete == false)
+                if (achi.NeedToComplete == "Get 5 obstacles" && temp > 4 && isComplete == false)
                 {
                     AchievementManager.Instance.CompleteAchieveAction(achi);
                 }
@@ -428,10 +428,15 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Play time is saved only here, so a crash or a kill before OnDestroy loses the time of that
-    /// session.
+    /// Play time is saved here and when the app is paused, as a mobile system may kill it then
+    /// without OnDestroy.
     /// </summary>
     void OnDestroy()
+    {
+        SaveDataManager.SaveIntData("timeWithGame", timeWithGame);
+    }
+
+    void OnApplicationPause(bool paused)
     {
         SaveDataManager.SaveIntData("timeWithGame", timeWithGame);
     }

@@ -429,7 +429,7 @@ public class GameManagerSingleton
                 // Unlocking a theme also unlocks its first level, so LevelList must not be empty
                 // for any theme that can be unlocked.
                 thema.LevelList[0].Locked = false;
-                SaveDataManager.SaveStringData(thema.LevelList[0].Id.ToString(), "true");
+                SaveDataManager.SaveStringData(thema.LevelList[0].Id.ToString(), thema.LevelList[0].Locked.ToString());
             }
         }
 
@@ -464,7 +464,7 @@ public class GameManagerSingleton
     /// </summary>
     public void ThrowLocalizationEvent()
     {
-        UpdateAllLocalizaion();
+        UpdateAllLocalizaion?.Invoke();
         int local = (int)LocalizationManager.Localization;
         // Casting to byte keeps only the low 8 bits, so enum values must stay within 0 to 255. For
         // example, 2 is saved as 2, but 300 would be saved as 44.

@@ -59,12 +59,15 @@ public class GameMenu : MonoBehaviour
                 // reading the loop index after it has moved on.
                 var item = CurrentEpicObstacles[i]; 
                 obj.GetComponent<Button>().onClick.AddListener(delegate() {
+                    // With no uses left, only a free placement may still take the obstacle.
+                    if(!gridContr.NextFreeEpicObstacle && item.Count <= 0) return;
                     gridContr.EpicObstacle = item.ItemObj;
                     // A free placement clears the flag and leaves the count alone; otherwise one
-                    // use is taken from the item and its label is refreshed.
+                    // use is taken from the item, saved as the shop saves it, and its label is refreshed.
                     if(!gridContr.NextFreeEpicObstacle)
                     {
                         item.Count -= 1;
+                        SaveDataManager.SaveIntData(item.ItemID.ToString() + " epicCount", item.Count);
                         obj.transform.Find("Count").GetComponent<Text>().text =  "x" + item.Count;
                     }
                     else

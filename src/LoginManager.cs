@@ -119,5 +119,8 @@ public class LoginManager : MonoBehaviour
 	void OnDisable ()
 	{
 		GameManagerSingleton.Instance.UpdateAllLocalizaion -= UpdateData;
+		// The click listeners are added on every enable, so they go here too.
+		foreach (Button btn in new [] { RULocaliz, UKLocaliz, DELocaliz, ENUSLocaliz, ENGBLocaliz, FRLocaliz, goNextBtn })
+			btn.onClick.RemoveAllListeners ();
 	}
 }

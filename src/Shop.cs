@@ -325,7 +325,7 @@ public class Shop : MonoBehaviour
                     // Buying a thematic also unlocks its first level, so LevelList must not be
                     // empty.
                     th.LevelList[0].Locked = false;
-                    SaveDataManager.SaveStringData(th.LevelList[0].Id.ToString(), "true");
+                    SaveDataManager.SaveStringData(th.LevelList[0].Id.ToString(), th.LevelList[0].Locked.ToString());
                     break;
                 }
             }

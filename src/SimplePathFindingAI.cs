@@ -436,7 +436,6 @@ public class SimplePathFindingAI : MonoBehaviour {
                     tempList = null;
                     LockAll = false;
                     FindPath();
-                    LockAll = true;
                 }
             }
             else
@@ -456,7 +455,6 @@ public class SimplePathFindingAI : MonoBehaviour {
             }           
             LockAll = false;
             FindPath();
-            LockAll = true;
 
             if (tempList != null)
             {

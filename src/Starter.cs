@@ -130,8 +130,8 @@ public class Starter : MonoBehaviour
         {
             if (!BGMusic.enabled)
             {
-                BGMusic.Play();
                 BGMusic.enabled = true;
+                BGMusic.Play();
             }
         }
 

@@ -118,13 +118,18 @@ public class LevelTests
     {
         HostRun run = HostRun.Start(Login + "click BuyItem#15\nclick BuyItem#15\n" + ToLevel + "wait 1.2\n"
             + "click OthersBtn\nshow OthersPanel\nclick OthersBtn\nshow OthersPanel\nshow EpicBar\nclick EpicBtn(Clone)\nclick Hex26\nwait 1.5\n"
-            + "show Hex26\nshow EpicBar\nclick PauseBtn\nshow CanvasUI\nclick PauseMenuBtn\nwait 0.1\n", 4);
+            + "show Hex26\nshow EpicBar\nclick EpicBtn(Clone)\nclick Hex24\nwait 1.5\nclick EpicBtn(Clone)\nshow EpicBar\nclick Hex6\nwait 1.5\n"
+            + "show Hex6\nclick PauseBtn\nshow CanvasUI\nclick PauseMenuBtn\nwait 0.1\n", 4);
         Assert.Equal("", run.Errors);
         Assert.Contains("OthersPanel: Animator Show", run.Output.Split("> show OthersPanel\n")[1]);
         Assert.Contains("OthersPanel: Animator Hide", run.Output.Split("> show OthersPanel\n")[2]);
         Assert.Contains("Count: Text \"x2\"", run.Output.Split("> show EpicBar\n")[1]);
         Assert.Contains("Hex26: Hex blocked\n  InteractZombie(Clone)", run.Output);
         Assert.Contains("Count: Text \"x1\"", run.Output.Split("> show EpicBar\n")[2]);
+        // The last use is placed and saved; a click with none left neither counts down nor takes the obstacle.
+        Assert.Contains("Count: Text \"x0\"", run.Output.Split("> show EpicBar\n")[3]);
+        Assert.Contains("Hex6: Hex blocked\n  MoveOut\n  BaseObstacle(Clone)", run.Output);
+        Assert.Equal(0, run.Int("18 epicCount"));
         string paused = run.After("> show CanvasUI\n");
         Assert.Contains("PausePanel", paused);
         Assert.DoesNotContain("PauseBtn", paused);

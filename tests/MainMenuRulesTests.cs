@@ -46,6 +46,7 @@ public class MainMenuRulesTests
             Assert.All(levels.Skip(1), l => Assert.StartsWith("Button not interactable", l));
             Assert.Equal(0, run.Int("CoinsCount"));
             Assert.Equal("False", run.Str("51"));
+            Assert.Equal("False", run.Str("56"));
             run.Run(openFarm);
         }
     }

@@ -55,8 +55,9 @@ public class MainMenuTests
     [Fact]
     public void ReturningPlayerSkipsLoginAndGetsTheDailyBonusOnceADay()
     {
-        HostRun run = HostRun.Start("type InputName Bob\nclick AcceptBtn\n");
+        HostRun run = HostRun.Start("type InputName Bob\nclick AcceptBtn\nwait 2\n");
         Assert.Equal("", run.Errors);
+        int played = run.Int("timeWithGame");
         run.Run("show LoginPanel\nclick StoreBtn\nshow CoinsText\nshow PlayerItems\n", seed: 14);
         Assert.Equal("", run.Errors);
         Assert.Contains("error: no active object LoginPanel", Screen(run, "show LoginPanel"));
@@ -68,10 +69,12 @@ public class MainMenuTests
         Assert.Equal(DateTime.Now.Day, run.Int("DailyBonusDay"));
         Assert.Equal(DateTime.Now.Year, run.Int("DailyBonusYear"));
 
-        run.Run("wait 1\n", seed: 14);
+        run.Run("wait 2\n", seed: 14);
         Assert.Equal("", run.Errors);
         Assert.DoesNotContain("Daily bonus", run.Output);
         Assert.Equal(275, run.Int("CoinsCount"));
+        // Play time adds up across starts.
+        Assert.True(played > 0 && run.Int("timeWithGame") > played);
     }
 
     [Fact]
